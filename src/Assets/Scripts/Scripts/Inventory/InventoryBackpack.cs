@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class InventoryBackpack : InventoryPanel
+{
+    private static InventoryBackpack _instance;
+    public GameObject itemPrefab;
+
+    public static InventoryBackpack Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindObjectOfType<InventoryBackpack>();
+            }
+            return _instance;
+        }
+    }
+
+    public override void OnDrop(PointerEventData eventData)
+    {
+    }
+
+    public override void AddItem(InventoryItem incomingItem)
+    {
+    }
+
+    public override void RemoveItem(InventoryItem item)
+    {
+        if (item.parentInventory == this)
+        {
+            RemoveItem(item.type);
+        }
+    }
+
+    public override void RemoveItem(ItemType type)
+    {
+        if (itemsDictionary.ContainsKey(type))
+        {
+            InventoryItem customInvetoryItem = itemsDictionary[type];
+            if (customInvetoryItem.count > 1)
+            {
+                customInvetoryItem.count--;
+            }
+            else
+            {
+                itemsDictionary.Remove(type);
+                Destroy(customInvetoryItem.gameObject);
+            }
+        }
+    }
+
+    public InventoryItem InstantiateItem(ItemType type)
+    {
+        InventoryItem newItem = Instantiate(itemPrefab).GetComponent<InventoryItem>();
+        newItem.type = type;
+        ItemStats itemStats = ItemsSetup.Instance.itemsDictionary[type];
+        Image itemImage = newItem.GetComponentInChildren<Image>();
+        itemImage.sprite = itemStats.inventoryItemSprite;
+        return newItem;
+    }
+
+    public void UpdateItemCount(ItemType type, int count)
+    {
+        InventoryItem invItem;
+        if (itemsDictionary.ContainsKey(type))
+        {
+            invItem = itemsDictionary[type];
+            if (count <= 0)
+            {
+                itemsDictionary.Remove(type);
+                Destroy(invItem.gameObject);
+            }
+            invItem.count = count;
+        }
+        else
+        {
+            invItem = Instantiate(itemPrefab).GetComponent<InventoryItem>();
+            invItem.type = type;
+            ItemStats itemStats = ItemsSetup.Instance.itemsDictionary[type];
+            invItem.count = itemStats.countOnStart;
+            invItem.showCount = itemStats.showCount;
+            invItem.usingType = itemStats.usingType;
+            invItem.name = itemStats.itemName + invItem.gameObject.name;
+            Image itemImage = invItem.GetComponentsInChildren<Image>().First(img => img.gameObject != invItem.gameObject);
+            itemImage.sprite = itemStats.inventoryItemSprite;
+            invItem.itemStats = itemStats;
+            AddItemButton(invItem);
+        }
+    }
+
+    public void UpdateItemsCount()
+    {
+        int i;
+        int itemsCount = itemsDictionary.Count;
+        var existedItems = new List<ItemType>();
+        for (i = 0; i < itemsCount; i++)
+        {
+            if (GameController.Instance.playerData.counterGathered[i] > 0)
+            {
+                existedItems.Add((ItemType)i);
+            }
+        }
+
+        var dictItems = items.Select(ii=>ii.type).ToList();
+        var notAdded = existedItems.Except(dictItems).ToList();
+
+        var fullItemsNames = items.Where(ii=>GameController.Instance.playerData.counterGathered[(int)ii.type]!=ii.count).Select(ii=>ii.type).ToList();
+        fullItemsNames.AddRange(notAdded);
+        foreach (var uin in fullItemsNames)
+        {
+            int cntRes = GameController.Instance.playerData.counterGathered[(int)uin];
+            UpdateItemCount(uin, cntRes);
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class AnimDeep : MonoBehaviour {
+	public float k;
+	float vy;
+	public float sp;
+	float t;
+
+	void Awake () {
+		vy = transform.position.y;
+	}
+	
+	void Update () {
+		t += Time.deltaTime;
+	}
+}

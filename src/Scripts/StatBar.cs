@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Networking;
+
+public class StatBar : MonoBehaviour
+{
+
+    public int pcur;
+    public int pmax;
+    public GameObject BarIndicator;
+    public GameObject BarBack;
+
+    float dx;
+
+    public Image indicatorImage;
+    public Color barColor = Color.white;
+    void Awake()
+    {
+        indicatorImage = BarIndicator.GetComponent<Image>();
+        indicatorImage.color = barColor;
+    }
+
+    public void SetCurrent(int a)
+    {
+        if (a < 0)
+        {
+            pcur = 0;
+        }
+        else if (a > pmax)
+        {
+            pcur = pmax;
+        }
+        else
+        {
+            pcur = a;
+        }
+        dx = (float)pcur / (float)pmax;
+        if (dx > 1)
+        {
+            dx = 1;
+        }
+        else if (dx < 0)
+        {
+            dx = 0;
+        }
+
+        indicatorImage.fillAmount = dx;
+    }
+    public void SetMax(int a)
+    {
+        if (a > 0)
+        {
+            pmax = a;
+        }
+    }
+
+    void Update()
+    {
+        dx = (float)pcur / (float)pmax;
+        if (dx > 1)
+        {
+            dx = 1;
+        }
+        else if (dx < 0)
+        {
+            dx = 0;
+        }
+        indicatorImage.fillAmount = dx;
+    }
+}
