@@ -133,7 +133,7 @@ public class AnimalBotController : MonoBehaviour {
     //
     void Update() {
 
-        if (gameController.playerData.gameState != GameState.Normal)
+        if (gameController.playerData.gameState != GameState.Play)
         {
             return;
         }

@@ -104,6 +104,9 @@ public class Creator : MonoBehaviour {
 			GameObject.Find("GameController").GetComponent<GameController>().ConsumeItem(ItemType.BBox);
 
 		}
+		else if (objtype == 10) {
+			GameObject.Find("GameController").GetComponent<GameController>().ConsumeItem(ItemType.BRoof);
+		}
         GameObject.Find("BTNCREATOR").transform.localScale = new Vector3(0f, 0f, 0f);
         objtype = -1;
     }

@@ -305,7 +305,6 @@ public class GameController : MonoBehaviour {
         LoadItem(ItemType.BTableM);
         LoadItem(ItemType.BTableS);
         LoadItem(ItemType.BStair);
-        LoadItem(ItemType.Bottle);
         LoadItem(ItemType.Axe);
         LoadItem(ItemType.Knife);
         LoadItem(ItemType.Bow);
@@ -786,15 +785,15 @@ public class GameController : MonoBehaviour {
                 
             case ItemType.Wood:
             case ItemType.Stone:
-                bool hasWood = playerData.counterGathered[300] > 0;
-                bool hasStone = playerData.counterGathered[301] > 0;
+                bool hasWood = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Wood);
+                bool hasStone = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Stone);
                 if (hasWood && hasStone)
                 {
                     if (Physics.Raycast(playerController.transform.position, Vector3.down, out hit))
                     {
                         Instantiate(fireplacePrefab, hit.point + playerController.transform.forward, Quaternion.identity);
-                        ConsumeItem(300);
-                        ConsumeItem(301);
+                        ConsumeItem(ItemType.Wood);
+                        ConsumeItem(ItemType.Stone);
                         playerWeapons.CloseInventory();
                     }
                 }
@@ -863,6 +862,8 @@ public class GameController : MonoBehaviour {
                     radioUsed = true;
                     playerData.historyState = HistoryState.Radio;
                     helpMessageTimer = helpMessageTime;
+
+                    antiradObject.SetActive(true);
                 }
                 go.SetActive(true);
                 break;
@@ -939,6 +940,11 @@ public class GameController : MonoBehaviour {
             if (lootItem != null)
                 LootTheItem(lootItem); // Get the Item
             
+            if (lootItem != null && lootItem.parentSI != null) // This loot comes back after its timer
+            {
+                lootsInRange.Remove(item);
+                lootItem.parentSI.SetActive(false);
+            }
             if (lootItem == null || lootItem.isFinite) // This loot is only one for pickup
             {
                 if (lootsInRange.Contains(item)) //is in ranged already?
@@ -1002,7 +1008,7 @@ public class GameController : MonoBehaviour {
 
     public bool ConsumeItem(int ind)
     {
-        return false;   
+        return ConsumeItem((ItemType)ind);
     }
 
     public bool ConsumeItem(LootItem item)
@@ -1047,7 +1053,7 @@ public class GameController : MonoBehaviour {
 
     public void Eat(int ind)
     {
-
+        Eat((ItemType)ind);
     }
 
     // Update the inventory count value for this loot type
@@ -1063,7 +1069,7 @@ public class GameController : MonoBehaviour {
 
     public void SwitchIntro(bool on)
     {
-        SetPause(!on);
+        SetPause(on);
         GAME.SetActive(!on);
         intro.SetActive(on);
         

@@ -12,5 +12,6 @@ public class AnimDeep : MonoBehaviour {
 	
 	void Update () {
 		t += Time.deltaTime;
+		transform.position = new Vector3(transform.position.x, vy + Mathf.Sin(t * sp) * k, transform.position.z);
 	}
 }

@@ -200,5 +200,6 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, 
 
     public void PlayPhrase()
     {
+        GameController.Instance.PlayItemPhrase(type);
     }
 }

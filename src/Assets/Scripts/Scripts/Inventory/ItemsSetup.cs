@@ -71,7 +71,62 @@ public enum ItemType
     GoldCarrot,
     RedBerry,
     PipesForTripleBarrel,
-    TripleBarrel
+    TripleBarrel,
+
+    //Survival
+    Wood,
+    Stone,
+    Iron,
+    Flower,
+    Bottle,
+    Campfire,
+    AnimalSkin,
+    Charcoal,
+    Flint,
+    Fiber,
+    CornSeed,
+    SunflowerSeed,
+    CarrotSeed,
+    Oil,
+    FirstAidAdd,
+    HealPotion,
+    HealthPack,
+    Meat,
+    FriedMeat,
+    Fish,
+
+    //Tools
+    Fists,
+    PickAxe,
+    Axe,
+    Club,
+    Sword,
+    Bow,
+    Arrow,
+    FishingPole,
+    Matches,
+
+    //Building
+    BFloor,
+    BWall,
+    BWallWD,
+    BWallWW,
+    BTable,
+    BTableM,
+    BTableS,
+    BStair,
+    BBed,
+    BBox,
+    BRoof,
+
+    //History
+    Sunglasses,
+    TownSign,
+    Newspaper,
+    Radio,
+    AntiRadSuit,
+    Portal,
+    Cave
 }
 
 public enum ItemUsingType

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class helicfire : MonoBehaviour
+{
+    public bool isActive = true;
+}

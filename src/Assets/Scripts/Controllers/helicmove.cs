@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class helicmove : MonoBehaviour
+{
+    public bool isActive = true;
+}

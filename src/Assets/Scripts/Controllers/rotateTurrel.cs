@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class rotateTurrel : MonoBehaviour
+{
+    public bool isActive = true;
+}
