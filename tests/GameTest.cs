@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test: a fresh engine and scene from example/'s builder, with its own PlayerPrefs file
+public abstract class GameTest : IDisposable
+{
+    protected readonly string prefs = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N") + ".prefs");
+    protected GameController gc;
+    protected PlayerData data;
+    protected GameObject player;
+
+    protected GameTest()
+    {
+        StartGame();
+    }
+
+    protected void StartGame()
+    {
+        GameScene.Load(prefs);
+        Host.Step();
+        gc = GameController.Instance;
+        data = gc.playerData;
+        player = GameObject.Find("FPSController");
+    }
+
+    // Closes the intro into play
+    protected void Play()
+    {
+        gc.SwitchIntro(false);
+        Host.Step();
+    }
+
+    protected static void Seconds(float seconds)
+    {
+        Host.Step((int)Math.Round(seconds / Host.frameTime));
+    }
+
+    protected static int Count(ItemType type)
+    {
+        return InventoryBackpack.Instance.itemsDictionary.TryGetValue(type, out InventoryItem item) ? item.count : 0;
+    }
+
+    protected static void Give(ItemType type, int count = 1)
+    {
+        for (int i = 0; i < count; i++) GameController.Instance.LootTheItem(type);
+    }
+
+    // The host delivers a trigger contact to target: other entered it
+    protected static void Enter(GameObject target, GameObject other)
+    {
+        target.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
+    }
+
+    protected static void Exit(GameObject target, GameObject other)
+    {
+        target.SendMessage("OnTriggerExit", other.GetComponent<Collider>());
+    }
+
+    public void Dispose()
+    {
+        File.Delete(prefs);
+    }
+}
