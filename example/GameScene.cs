@@ -146,6 +146,7 @@ public static class GameScene
         controller.soundAttack = blankClip;
         controller.soundGetHit = blankClip;
         controller.soundDeath = blankClip;
+        controller.damage = 10;
         return bot;
     }
 
@@ -474,6 +475,7 @@ public static class GameScene
         Creator creator = Child(scene, "Creator").AddComponent<Creator>();
         creator.plrtr = player.transform;
         creator.target = buildTarget.transform;
+        creator.objtype = -1;
 
         // Water, boats and animals
         Child(scene, "Water");
