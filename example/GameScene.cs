@@ -438,6 +438,10 @@ public static class GameScene
         gc.joystickImage = joystickImage;
         gc.minimapCamera = minimap;
         gc.glasses = glasses;
+        gc.MissionInfo = Label(hud, "MissionInfo");
+        gc.miss = Child(hud, "Mission", false);
+        gc.miss1 = Label(gc.miss, "Mission1");
+        gc.miss2 = Label(gc.miss, "Mission2");
         gc.startingWeapon = ItemType.Club;
         gc.lootJournal = journal.AddComponent<LootJournal>();
         gc.sc1 = sc1;

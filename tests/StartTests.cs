@@ -32,6 +32,7 @@ public class StartTests : GameTest
     [Fact]
     public void ClosingTheIntroPlaysAndPauseStopsTime()
     {
+        data.historyState = HistoryState.Radio;
         Play();
         Assert.False(gc.intro.activeSelf);
         Assert.True(gc.GAME.activeSelf);
@@ -125,9 +126,11 @@ public class StartTests : GameTest
         Play();
         Give(ItemType.Wood);
         gc.SaveAllItems();
+        PlayerPrefs.SetInt("Mapa1", 1);
         GameController before = gc;
         gc.Replay();
         Assert.False(PlayerPrefs.HasKey("item" + (int)ItemType.Wood));
+        Assert.False(PlayerPrefs.HasKey("Mapa1"));
         Assert.True(PlayerPrefs.HasKey("tutor"));
         Seconds(1f);
         Assert.True(before == null);

@@ -30,6 +30,8 @@ public class WorldTests : GameTest
         Assert.Equal(7, bot.healthCurrent);
         Enter(player, boar);
         Assert.Equal(7, bot.healthCurrent);
+        Host.Step();
+        Assert.Equal(0.7f, boar.GetComponentInChildren<BotHPBar>().redBar.localScale.x, 3);
 
         Swing(boar, 3);
         Host.Step();
@@ -87,11 +89,11 @@ public class WorldTests : GameTest
         Assert.Empty(spawn.bots);
 
         spawn.max = 7;
-        player.transform.position = new Vector3(300f, 1f, 0f);
+        spawn.dhi = 90f;
         Seconds(1.5f);
         Assert.Empty(spawn.bots);
 
-        player.transform.position = Vector3.zero;
+        spawn.dhi = 180f;
         Seconds(1.5f);
         GameObject bot = spawn.bots.Single();
         Assert.Contains(bot.name, new[] { "BotBoar", "BotWolf" });
@@ -163,15 +165,17 @@ public class WorldTests : GameTest
         Assert.True(gc.historyMessages[(int)ItemType.TownSign].activeSelf);
         Assert.True(gc.newspaperObject.activeSelf);
 
-        foreach (GameObject found in new[] { gc.newspaperObject, gc.radioObject, gc.antiradObject })
+        HistoryState[] states = { HistoryState.Newspaper, HistoryState.Radio, HistoryState.AntiRad };
+        GameObject[] found = { gc.newspaperObject, gc.radioObject, gc.antiradObject };
+        for (int i = 0; i < found.Length; i++)
         {
-            Assert.True(found.activeSelf);
-            Enter(player, found);
+            Assert.True(found[i].activeSelf);
+            Enter(player, found[i]);
             gc.LootTheItem();
             Host.Step();
-            InventoryBackpack.Instance.itemsDictionary[found.GetComponent<LootItem>().type].ItemClick();
+            InventoryBackpack.Instance.itemsDictionary[found[i].GetComponent<LootItem>().type].ItemClick();
+            Assert.Equal(states[i], data.historyState);
         }
-        Assert.Equal(HistoryState.AntiRad, data.historyState);
         Assert.True(gc.historyMessages[(int)ItemType.Radio].activeSelf);
 
         Assert.False(gc.glasses.activeSelf);
