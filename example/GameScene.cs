@@ -317,7 +317,7 @@ public static class GameScene
         eyes.AddComponent<Camera>();
         UnderwaterCamera underwater = eyes.AddComponent<UnderwaterCamera>();
         underwater.waterLevel = 0f;
-        underwater.fogColorUnder = new Color(0f, 0.3f, 0.5f);
+        underwater.fogColorUnder = new Color(0f, 0.3f, 0.5f, 1f);
         underwater.fogColorOver = Color.gray;
         underwater.barOxygenObjects = new[] { barOxygen.gameObject };
         eyes.AddComponent<BlurOptimized>();

@@ -22,8 +22,16 @@ static class Program
         Show(fromSave ? "Started from the save" : "Started a new game", "intro shown: " + gc.intro.activeSelf + ", paused: " + (Time.timeScale == 0f));
 
         gc.SwitchIntro(false);
+        gc.OpenTutor();
         Host.Step();
-        Show("Closed the intro", "state: " + gc.playerData.historyState + ", paused: " + (Time.timeScale == 0f));
+        Show("Closed the intro", "state: " + gc.playerData.historyState + ", tutorial shown: " + gc.tutor.activeSelf + ", paused: " + (Time.timeScale == 0f));
+        if (gc.tutor.activeSelf)
+        {
+            gc.tutor.SetActive(false);
+            gc.SetPause(false);
+            Host.Step();
+            Show("Closed the tutorial", "paused: " + (Time.timeScale == 0f));
+        }
 
         foreach (LootItem loot in UnityEngine.Object.FindObjectsOfType<LootItem>())
         {

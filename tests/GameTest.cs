@@ -27,10 +27,11 @@ public abstract class GameTest : IDisposable
         player = GameObject.Find("FPSController");
     }
 
-    // Closes the intro into play
+    // Closes the intro, which pauses, and resumes play as the tutorial's button does
     protected void Play()
     {
         gc.SwitchIntro(false);
+        gc.SetPause(false);
         Host.Step();
     }
 

@@ -144,7 +144,7 @@ public class InventoryTests : GameTest
         Creator creator = GameObject.Find("Creator").GetComponent<Creator>();
         Give(ItemType.BWall, 2);
         gc.UseItem(ItemType.BWall);
-        Assert.Equal(Vector3.one, gc.BTNCREATOR.transform.localScale);
+        Assert.Equal(new Vector3(1f, 1f, 1f), gc.BTNCREATOR.transform.localScale);
         player.transform.position = new Vector3(1f, 1f, 1f);
         Host.Step(2);
         Assert.Equal(new Vector3(1.088f, 0f, 3.808f), creator.transform.position);
@@ -154,7 +154,7 @@ public class InventoryTests : GameTest
         creator.CreateObj();
         Assert.Equal(creator.transform.position, wall.transform.position);
         Assert.Equal(1, Count(ItemType.BWall));
-        Assert.Equal(Vector3.zero, gc.BTNCREATOR.transform.localScale);
+        Assert.Equal(new Vector3(0f, 0f, 0f), gc.BTNCREATOR.transform.localScale);
         Assert.Equal(-1, creator.objtype);
     }
 

@@ -24,21 +24,25 @@ public class StartTests : GameTest
         Assert.True(InventoryEquipped.Instance.itemsDictionary.ContainsKey(ItemType.Club));
         Assert.Equal(ItemType.Club, gc.playerWeapons.weapons[gc.playerWeapons.currentWeapon].type);
         Assert.True(gc.intro.activeSelf);
-        Assert.Equal(0f, Time.timeScale);
+        Assert.False(gc.GAME.activeSelf);
+        Assert.Equal(0f, gc.joy2.transform.GetChild(0).GetComponent<Image>().color.a);
         Assert.False(gc.PMapa[2].activeSelf);
         Assert.True(gc.PMapa[0].activeSelf);
     }
 
     [Fact]
-    public void ClosingTheIntroPlaysAndPauseStopsTime()
+    public void ClosingTheIntroLeadsIntoPlayAndPauseStopsTime()
     {
+        PlayerPrefs.SetString("tutor", "true");
         data.historyState = HistoryState.Radio;
-        Play();
+        gc.SwitchIntro(false);
         Assert.False(gc.intro.activeSelf);
         Assert.True(gc.GAME.activeSelf);
+        Assert.Equal(HistoryState.Born, data.historyState);
+        Assert.Equal(1f, gc.joy2.transform.GetChild(0).GetComponent<Image>().color.a);
+        gc.OpenTutor();
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(GameState.Play, data.gameState);
-        Assert.Equal(HistoryState.Born, data.historyState);
         Assert.True(gc.joystickImage.enabled);
 
         gc.SetPause(true);
@@ -50,13 +54,13 @@ public class StartTests : GameTest
     [Fact]
     public void TutorialShowsOnlyTheFirstTime()
     {
-        Play();
+        gc.SwitchIntro(false);
         gc.OpenTutor();
         Assert.True(gc.tutor.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
         StartGame();
-        Play();
+        gc.SwitchIntro(false);
         gc.OpenTutor();
         Assert.False(gc.tutor.activeSelf);
         Assert.Equal(1f, Time.timeScale);

@@ -24,6 +24,8 @@ public class SurvivalTests : GameTest
     [Fact]
     public void StatsStayWhilePaused()
     {
+        Play();
+        gc.SetPause(true);
         data.energyCurrent = 50f;
         Seconds(1f);
         Assert.Equal(50f, data.energyCurrent);

@@ -242,7 +242,7 @@ public class WorldTests : GameTest
         Enter(boat, player);
         Assert.False(player.GetComponent<Rigidbody>().useGravity);
         Assert.False(player.GetComponent<FirstPersonController>().m_UseHeadBob);
-        Assert.Equal(Vector3.one, button.transform.localScale);
+        Assert.Equal(new Vector3(1f, 1f, 1f), button.transform.localScale);
 
         CrossPlatformInputManager.SetAxis("Vertical", 1f);
         CrossPlatformInputManager.SetAxis("Horizontal", 1f);
@@ -254,7 +254,7 @@ public class WorldTests : GameTest
         button.GetComponent<BoatBtn>().SkipBoat();
         Assert.True(player.GetComponent<Rigidbody>().useGravity);
         Assert.True(player.GetComponent<FirstPersonController>().m_UseHeadBob);
-        Assert.Equal(Vector3.zero, button.transform.localScale);
+        Assert.Equal(new Vector3(0f, 0f, 0f), button.transform.localScale);
         Enter(boat, player);
         Assert.False(boat.GetComponent<Boat>().inBoat);
     }

@@ -1069,7 +1069,7 @@ public class GameController : MonoBehaviour {
 
     public void SwitchIntro(bool on)
     {
-        SetPause(on);
+        SetPause(!on);
         GAME.SetActive(!on);
         intro.SetActive(on);
         
