@@ -116,7 +116,11 @@ namespace UnityEngine
             List<Component> gone;
             if (obj is GameObject go)
             {
-                if (go.live) Refresh(Deactivate(go), true);
+                if (go.live)
+                {
+                    go.activeSelfValue = false;
+                    Refresh(go, true);
+                }
                 gone = Subtree(go, false);
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 foreach (Component c in gone)
@@ -138,12 +142,6 @@ namespace UnityEngine
             foreach (Component c in gone) c.destroyed = true;
             invokes.RemoveAll(i => i.owner.destroyed);
             routines.RemoveAll(r => r.owner.destroyed);
-        }
-
-        static GameObject Deactivate(GameObject go)
-        {
-            go.activeSelfValue = false;
-            return go;
         }
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
