@@ -38,17 +38,10 @@ namespace UnityEngine
                 angularVelocity = angularVelocity + torque * dt;
                 transform.position = transform.position + velocity * dt;
                 float degrees = angularVelocity.magnitude * dt * 180f / (float)System.Math.PI;
-                if (degrees > 0f) transform.rotation = Spin(angularVelocity.normalized, degrees) * transform.rotation;
+                if (degrees > 0f) transform.rotation = Quaternion.AngleAxis(degrees, angularVelocity.normalized) * transform.rotation;
             }
             force = Vector3.zero;
             torque = Vector3.zero;
-        }
-
-        static Quaternion Spin(Vector3 axis, float degrees)
-        {
-            float half = degrees * (float)System.Math.PI / 360f;
-            float s = (float)System.Math.Sin(half);
-            return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)System.Math.Cos(half));
         }
     }
 

@@ -73,7 +73,7 @@ namespace UnityEngine
             return Euler(x * deg, y * deg, z * deg);
         }
 
-        static Quaternion AngleAxis(float degrees, Vector3 axis)
+        internal static Quaternion AngleAxis(float degrees, Vector3 axis)
         {
             double half = degrees * Math.PI / 360.0;
             float s = (float)Math.Sin(half);
