@@ -24,8 +24,13 @@ public static class GameScene
         botBoar = Bot("BotBoar", BotType.Boar, "Animal");
         Host.RegisterResource("Bots/BotBoar", botBoar);
         Host.RegisterResource("Bots/BotWolf", Bot("BotWolf", BotType.Wolf, "Animal"));
-        Host.RegisterResource("Bots/BotFish", Bot("BotFish", BotType.Fish, "Fish"));
+        GameObject botFish = Bot("BotFish", BotType.Fish, "Fish");
+        botFish.GetComponent<AnimalBotController>().lootType = ItemType.Fish;
+        botFish.GetComponent<AnimalBotController>().isAggressive = BotAggressiveness.Weak;
+        Host.RegisterResource("Bots/BotFish", botFish);
         Host.RegisterScene("game", Build);
+        // The main menu is not part of these scripts: an empty stand-in scene that LoadMenu goes to
+        Host.RegisterScene("menu", () => { });
         Application.LoadLevel("game");
     }
 
@@ -64,12 +69,13 @@ public static class GameScene
         return source;
     }
 
-    static StatBar Bar(GameObject parent, string name)
+    static StatBar Bar(GameObject parent, string name, bool active = true)
     {
-        GameObject go = Child(parent, name);
+        GameObject go = Child(parent, name, active);
         StatBar bar = go.AddComponent<StatBar>();
         bar.BarBack = Picture(go, "Back").gameObject;
-        bar.BarIndicator = Picture(go, "Indicator").gameObject;
+        bar.indicatorImage = Picture(go, "Indicator");
+        bar.BarIndicator = bar.indicatorImage.gameObject;
         return bar;
     }
 
@@ -174,6 +180,7 @@ public static class GameScene
     static GameObject Plant(string name, ItemType harvest)
     {
         GameObject go = Piece(name);
+        go.AddComponent<Collider>();
         TreeController tree = go.AddComponent<TreeController>();
         tree.loot = Recipe(harvest, Needs(harvest, 1));
         Flower flower = go.AddComponent<Flower>();
@@ -203,7 +210,7 @@ public static class GameScene
         StatBar barHealth = Bar(hud, "BarHealth");
         StatBar barEnergy = Bar(hud, "BarEnergy");
         StatBar barFulness = Bar(hud, "BarFulness");
-        StatBar barOxygen = Bar(hud, "BarOxygen");
+        StatBar barOxygen = Bar(hud, "BarOxygen", false);
         StatBar barWater = Bar(hud, "BarWater");
         Image xpBar = Picture(hud, "XPBar");
         Label(hud, "TextXP").gameObject.AddComponent<TextXP>().ind = xpBar;
@@ -214,7 +221,7 @@ public static class GameScene
         GameObject lootButton = Child(hud, "LootButton", false);
         GameObject cookButton = Child(hud, "CookButton", false);
         GameObject creatorButton = Child(hud, "BTNCREATOR");
-        Child(hud, "BOATBTN").AddComponent<BoatBtn>();
+        Child(hud, "BOATBTN").AddComponent<BoatBtn>().transform.localScale = new Vector3(0f, 0f, 0f);
         Animator redEffect = Child(hud, "RedEffect").AddComponent<Animator>();
         Picture(hud, "Fader").gameObject.AddComponent<Faderr>();
         GameObject glasses = Child(hud, "Glasses", false);
@@ -506,9 +513,9 @@ public static class GameScene
 
         // The story
         GameObject story = Child(scene, "Story");
-        At(Child(story, "TownSignPlace"), 0f, 1f, 40f).AddComponent<HistoryPlace>().itemType = ItemType.TownSign;
-        At(Child(story, "PortalPlace"), 60f, 1f, 60f).AddComponent<HistoryPlace>().itemType = ItemType.Portal;
-        At(Child(story, "CavePlace"), -60f, 1f, 60f).AddComponent<HistoryPlace>().itemType = ItemType.Cave;
+        At(Child(story, "TownSignPlace"), 0f, 1f, 40f).AddComponent<Collider>().gameObject.AddComponent<HistoryPlace>().itemType = ItemType.TownSign;
+        At(Child(story, "PortalPlace"), 60f, 1f, 60f).AddComponent<Collider>().gameObject.AddComponent<HistoryPlace>().itemType = ItemType.Portal;
+        At(Child(story, "CavePlace"), -60f, 1f, 60f).AddComponent<Collider>().gameObject.AddComponent<HistoryPlace>().itemType = ItemType.Cave;
         gc.newspaperObject = Loot(story, ItemType.Newspaper, 5f, 45f, false).gameObject;
         gc.radioObject = Loot(story, ItemType.Radio, 20f, 60f, false).gameObject;
         gc.antiradObject = Loot(story, ItemType.AntiRadSuit, 40f, 70f, false).gameObject;
@@ -543,6 +550,7 @@ public static class GameScene
         for (int i = 1; i <= 6; i++)
         {
             GameObject part = At(Child(scene, "MapPart" + i), 30f * i, 1f, -30f);
+            part.AddComponent<Collider>();
             PartOfMap partOfMap = part.AddComponent<PartOfMap>();
             partOfMap.iPart = i;
             partOfMap.mapa = Picture(minimap, "MapPiece" + i, false).gameObject;

@@ -50,10 +50,19 @@ public abstract class GameTest : IDisposable
         for (int i = 0; i < count; i++) GameController.Instance.LootTheItem(type);
     }
 
-    // The host delivers a trigger contact to target: other entered it
+    // The host delivers a trigger contact to target: other entered it. An engine does so only to a collider.
     protected static void Enter(GameObject target, GameObject other)
     {
+        Assert.NotNull(target.GetComponent<Collider>());
         target.SendMessage("OnTriggerEnter", other.GetComponent<Collider>());
+    }
+
+    // A melee swing of the weapon in hand meets target hits times
+    protected void Swing(GameObject target, int hits)
+    {
+        gc.playerWeapons.SwitchMeleeTrigger(true);
+        for (int i = 0; i < hits; i++) Enter(player, target);
+        GameObject.Find("Hands").GetComponent<AnimationEventsHelper>().MeleeTriggerOff();
     }
 
     protected static void Exit(GameObject target, GameObject other)

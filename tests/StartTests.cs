@@ -151,5 +151,6 @@ public class StartTests : GameTest
         Assert.Equal(12, PlayerPrefs.GetInt("w7"));
         Assert.Equal(300, PlayerPrefs.GetInt("money"));
         Assert.Equal(1f, Time.timeScale);
+        Assert.Null(GameObject.Find("Scene"));
     }
 }

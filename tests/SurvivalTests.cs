@@ -35,6 +35,7 @@ public class SurvivalTests : GameTest
     public void OxygenFallsUnderWaterAndRefillsAbove()
     {
         Play();
+        Assert.False(data.barOxygen.gameObject.activeSelf);
         player.transform.position = new Vector3(0f, -3f, 0f);
         Seconds(1f);
         Assert.True(data.underwaterCamera.isUnder);
@@ -46,6 +47,7 @@ public class SurvivalTests : GameTest
         Seconds(1f);
         Assert.False(data.underwaterCamera.isUnder);
         Assert.Equal(0.005f, RenderSettings.fogDensity);
+        Assert.False(data.barOxygen.gameObject.activeSelf);
         Assert.Equal(100f, data.oxygenCurrent);
     }
 
@@ -151,6 +153,8 @@ public class SurvivalTests : GameTest
         Seconds(60f);
         Assert.Equal(2, plant.treec.loot.ingredients[0].count);
         Assert.Equal(1, gc.bCorn.GetComponent<TreeController>().loot.ingredients[0].count);
+        Swing(plant.gameObject, 1);
+        Assert.Equal(2, Count(ItemType.CornSeed));
         Seconds(150f);
         Assert.True(plant == null);
     }

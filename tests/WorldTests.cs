@@ -13,13 +13,6 @@ public class WorldTests : GameTest
         return GameObject.FindGameObjectsWithTag("Animal").Single();
     }
 
-    void Swing(GameObject target, int hits)
-    {
-        gc.playerWeapons.SwitchMeleeTrigger(true);
-        for (int i = 0; i < hits; i++) Enter(player, target);
-        GameObject.Find("Hands").GetComponent<AnimationEventsHelper>().MeleeTriggerOff();
-    }
-
     [Fact]
     public void AWeaponKillsAnAnimalForMeatSkinXPAndScores()
     {
@@ -102,14 +95,26 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void FishSpawnUnderWater()
+    public void FishSpawnUnderWaterAsPreyThatFleesWhenHurtAndGivesFish()
     {
         Play();
         SpawnAnimalBot spawn = GameObject.Find("FishSpawn").GetComponent<SpawnAnimalBot>();
         spawn.randomRange = 2;
         Seconds(1.5f);
-        Assert.Equal("BotFish", spawn.bots.Single().name);
-        Assert.Equal(BotType.Fish, spawn.bots[0].GetComponent<AnimalBotController>().type);
+        GameObject fish = spawn.bots.Single();
+        Assert.Equal("BotFish", fish.name);
+        AnimalBotController bot = fish.GetComponent<AnimalBotController>();
+        Assert.Equal(BotType.Fish, bot.type);
+
+        Swing(fish, 1);
+        Host.Step();
+        Assert.Equal(BotAggressiveness.Flee, bot.isAggressive);
+        Swing(fish, 3);
+        Host.Step();
+        Assert.True(fish == null);
+        Assert.Equal(1, Count(ItemType.Fish));
+        Assert.Equal(0, Count(ItemType.Meat));
+        Assert.Equal(100f, data.healthCurrent);
     }
 
     [Fact]
@@ -128,21 +133,6 @@ public class WorldTests : GameTest
         Assert.Equal(BotAggressiveness.Aggressive, bot.isAggressive);
         Assert.Equal(BotState.Attack, bot.state);
         Assert.InRange(data.healthCurrent, 91f, 95f);
-    }
-
-    [Fact]
-    public void AWeakAnimalFleesWhenHurt()
-    {
-        Play();
-        GameObject boar = Boar();
-        AnimalBotController bot = boar.GetComponent<AnimalBotController>();
-        bot.isAggressive = BotAggressiveness.Weak;
-        boar.transform.position = new Vector3(0f, 1f, 10f);
-        Swing(boar, 1);
-        Seconds(1f);
-        Assert.Equal(BotAggressiveness.Flee, bot.isAggressive);
-        Assert.True(boar.transform.position.z > 11f);
-        Assert.Equal(100f, data.healthCurrent);
     }
 
     [Fact]
@@ -239,6 +229,7 @@ public class WorldTests : GameTest
         Play();
         GameObject boat = GameObject.Find("BOAT1");
         GameObject button = GameObject.Find("BOATBTN");
+        Assert.Equal(new Vector3(0f, 0f, 0f), button.transform.localScale);
         Enter(boat, player);
         Assert.False(player.GetComponent<Rigidbody>().useGravity);
         Assert.False(player.GetComponent<FirstPersonController>().m_UseHeadBob);
