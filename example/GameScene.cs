@@ -24,10 +24,10 @@ public static class GameScene
         botBoar = Bot("BotBoar", BotType.Boar, "Animal");
         Host.RegisterResource("Bots/BotBoar", botBoar);
         Host.RegisterResource("Bots/BotWolf", Bot("BotWolf", BotType.Wolf, "Animal"));
-        GameObject botFish = Bot("BotFish", BotType.Fish, "Fish");
-        botFish.GetComponent<AnimalBotController>().lootType = ItemType.Fish;
-        botFish.GetComponent<AnimalBotController>().isAggressive = BotAggressiveness.Weak;
-        Host.RegisterResource("Bots/BotFish", botFish);
+        AnimalBotController botFish = Bot("BotFish", BotType.Fish, "Fish").GetComponent<AnimalBotController>();
+        botFish.lootType = ItemType.Fish;
+        botFish.isAggressive = BotAggressiveness.Weak;
+        Host.RegisterResource("Bots/BotFish", botFish.gameObject);
         Host.RegisterScene("game", Build);
         // The main menu is not part of these scripts: an empty stand-in scene that LoadMenu goes to
         Host.RegisterScene("menu", () => { });
