@@ -23,7 +23,9 @@ public static class GameScene
         blankMaterial = new Material { name = "blank" };
         botBoar = Bot("BotBoar", BotType.Boar, "Animal");
         Host.RegisterResource("Bots/BotBoar", botBoar);
-        Host.RegisterResource("Bots/BotWolf", Bot("BotWolf", BotType.Wolf, "Animal"));
+        AnimalBotController botWolf = Bot("BotWolf", BotType.Wolf, "Animal").GetComponent<AnimalBotController>();
+        botWolf.isAggressive = BotAggressiveness.Weak;
+        Host.RegisterResource("Bots/BotWolf", botWolf.gameObject);
         AnimalBotController botFish = Bot("BotFish", BotType.Fish, "Fish").GetComponent<AnimalBotController>();
         botFish.lootType = ItemType.Fish;
         botFish.isAggressive = BotAggressiveness.Weak;

@@ -136,6 +136,21 @@ public class WorldTests : GameTest
     }
 
     [Fact]
+    public void AHurtWolfRunsFromThePlayer()
+    {
+        Play();
+        GameObject wolf = UnityEngine.Object.Instantiate(Resources.Load("Bots/BotWolf"), new Vector3(0f, 1f, 4f), Quaternion.identity) as GameObject;
+        AnimalBotController bot = wolf.GetComponent<AnimalBotController>();
+        Swing(wolf, 1);
+        Host.Step();
+        Assert.Equal(BotAggressiveness.Flee, bot.isAggressive);
+        float near = Vector3.Distance(player.transform.position, wolf.transform.position);
+        Seconds(1f);
+        Assert.True(Vector3.Distance(player.transform.position, wolf.transform.position) > near);
+        Assert.Equal(100f, data.healthCurrent);
+    }
+
+    [Fact]
     public void AnAnimalFarAwayIsRemoved()
     {
         Play();
