@@ -1,5 +1,5 @@
 // Stand-in for the Heyzap ads SDK (an ad service, not rebuilt): no network and no ads are shown.
-// Fetch makes one ad available; Show plays it at once (the listener hears "show", then "hide") and uses it up.
+// Fetch makes one ad available; Show plays it at once (the listener hears "show", a completed view, then "hide") and uses it up.
 using UnityEngine;
 
 namespace Heyzap
@@ -50,6 +50,7 @@ namespace Heyzap
             if (listener != null)
             {
                 listener("show", "default");
+                listener("incentivized_result_complete", "default");
                 listener("hide", "default");
             }
         }

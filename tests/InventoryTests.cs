@@ -67,6 +67,15 @@ public class InventoryTests : GameTest
     }
 
     [Fact]
+    public void RefreshingTheBackpackShowsEveryGatheredItemAtItsCount()
+    {
+        Play();
+        data.counterGathered[(int)ItemType.Fish] = 3;
+        InventoryBackpack.Instance.UpdateItemsCount();
+        Assert.Equal(3, Count(ItemType.Fish));
+    }
+
+    [Fact]
     public void DraggingToTheHotPanelAddsItAndItsCountFollows()
     {
         Play();

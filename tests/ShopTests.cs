@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -60,6 +61,16 @@ public class ShopTests : GameTest
         Assert.False(button.loading);
         Assert.Equal(0f, Time.timeScale);
         Assert.Null(Object.FindObjectOfType<GBNHZshowReward>());
+
+        // The player closes the next video before it ends: the SDK reports no completed view
+        button.ShowRewardedVideo();
+        Host.Step();
+        var listener = (Heyzap.HZIncentivizedAd.AdDisplayListener)typeof(Heyzap.HZIncentivizedAd)
+            .GetField("listener", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        listener("show", "default");
+        listener("hide", "default");
+        Assert.Equal(500, gc.scores);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]

@@ -48,6 +48,7 @@ public class SurvivalTests : GameTest
         Assert.False(data.underwaterCamera.isUnder);
         Assert.Equal(0.005f, RenderSettings.fogDensity);
         Assert.False(data.barOxygen.gameObject.activeSelf);
+        Assert.Equal(CameraClearFlags.Skybox, data.underwaterCamera.GetComponent<Camera>().clearFlags);
         Assert.Equal(100f, data.oxygenCurrent);
     }
 

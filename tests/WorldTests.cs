@@ -32,7 +32,7 @@ public class WorldTests : GameTest
         Assert.Equal(1, Count(ItemType.Meat));
         Assert.Equal(1, Count(ItemType.AnimalSkin));
         Assert.Equal(50, gc.playerXP);
-        Assert.Equal(100, gc.scores);
+        Assert.Equal(50, gc.scores);
         Assert.Equal(1, data.counterKilled[(int)BotType.Boar]);
         Seconds(9f);
         Assert.False(boar == null);
@@ -132,7 +132,13 @@ public class WorldTests : GameTest
         AnimalBotController bot = boar.GetComponent<AnimalBotController>();
         Assert.Equal(BotAggressiveness.Aggressive, bot.isAggressive);
         Assert.Equal(BotState.Attack, bot.state);
-        Assert.InRange(data.healthCurrent, 91f, 95f);
+        Assert.InRange(data.healthCurrent, 90f, 95f);
+
+        // A bite takes half the damage up to all of it: at the default 1, some bites take 1
+        float health = data.healthCurrent;
+        bot.damage = 1;
+        Seconds(10f);
+        Assert.True(data.healthCurrent < health);
     }
 
     [Fact]

@@ -24,6 +24,9 @@ public class GBNHZshowReward : MonoBehaviour
             if (adState.Equals("hide"))
             {
                 PauseOff();
+            }
+            if (adState.Equals("incentivized_result_complete"))
+            {
                 GameController.Instance.scores += 500;
                 GameController.Instance.sc1.UpdSc();
                 GameController.Instance.sc2.UpdSc();
@@ -76,6 +79,7 @@ public class GBNHZshowReward : MonoBehaviour
             {
                 GameObject.Find("btnGBNHZReward").GetComponent<GBNHZbtnReward>().Fail();
                 Destroy(gameObject);
+                return;
             }
             if (Heyzap.HZIncentivizedAd.IsAvailable())
             {

@@ -116,6 +116,7 @@ public class SpawnAnimalBot : MonoBehaviour
                             nb.parentSpawnPoint = this;
                         }
                         bots.Add(g);
+                        Bots.Add(g);
                     }
                 }
             }

@@ -41,7 +41,7 @@ public class UnderwaterCamera : MonoBehaviour {
         {
             RenderSettings.fogColor = fogColorOver;
             RenderSettings.fogDensity = fogDensityOver;
-            cam.clearFlags = CameraClearFlags.Nothing;
+            cam.clearFlags = CameraClearFlags.Skybox;
             isUnder = false;
             foreach (var go in barOxygenObjects)
             {

@@ -65,7 +65,7 @@ public class AnimalBotController : MonoBehaviour {
     {
         if (meshRenderer != null && materials.Length > 0) {
             if(isRandomMaterial)
-                materialNumber = Random.Range(0, materials.Length-1);
+                materialNumber = Random.Range(0, materials.Length);
             meshRenderer.material = materials[materialNumber];
         }
         if (spine == null)
@@ -237,7 +237,7 @@ public class AnimalBotController : MonoBehaviour {
                     }
                 }
                 else if (Vector3.Distance(_playerTrf.position, attackingPlace.transform.position) < distToAttack) {
-                    gameController.playerData.ChangeHealth(-Random.Range(damage/2,damage));
+                    gameController.playerData.ChangeHealth(-Random.Range(damage/2,damage+1));
                     PlaySound(soundAttack);
                     ChangeState(BotState.Attack);
                     canAttack = false;
@@ -271,6 +271,7 @@ public class AnimalBotController : MonoBehaviour {
                 if (parentSpawnPoint != null) {
                     parentSpawnPoint.bots.Remove(gameObject);
                 }
+                SpawnAnimalBot.Bots.Remove(gameObject);
 
                 Destroy(gameObject);
             }
@@ -281,7 +282,7 @@ public class AnimalBotController : MonoBehaviour {
 
     private void PlaySound(AudioClip clip)
     {
-        if (!hasSound) return;
+        if (!hasSound || clip == null) return;
         if (sound.clip == null || sound.clip.name != clip.name)
             sound.clip = clip;
         sound.Play();
@@ -307,6 +308,7 @@ public class AnimalBotController : MonoBehaviour {
 
         if (type == BotType.Fish) {
             parentSpawnPoint.bots.Remove(gameObject);
+            SpawnAnimalBot.Bots.Remove(gameObject);
             Destroy(gameObject);
             return;
         }
@@ -314,8 +316,6 @@ public class AnimalBotController : MonoBehaviour {
 
         _animator.SetInteger("State", (int)state);
 
-
-        GameObject.Find("GameController").GetComponent<GameController>().scores += 50;
 
         PlaySound(soundDeath);
 

@@ -43,6 +43,7 @@ public class Flower : MonoBehaviour {
             else
             {
                 treec.loot.ingredients[0].count = 2;
+                transform.localScale = new Vector3(1f, 1f, 1f);
             }
             transform.localScale = new Vector3(transform.localScale.x, transform.localScale.x * 0.5f + 0.5f, transform.localScale.x * 0.5f + 0.5f);
             gethealthcur = (int)(transform.localScale.x * gethealthmax);

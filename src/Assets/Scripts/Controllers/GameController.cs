@@ -411,7 +411,7 @@ public class GameController : MonoBehaviour {
     void LoadItem(ItemType it)
     {
         int cc = (PlayerPrefs.HasKey("item" + ((int)it))) ? PlayerPrefs.GetInt("item" + ((int)it)) : 0;
-        for (int v = 0; v < cc; v++)
+        for (int v = (it == startingWeapon) ? 1 : 0; v < cc; v++) // the starting weapon is already given
         {
             LootTheItem(it);
         }
@@ -928,6 +928,7 @@ public class GameController : MonoBehaviour {
         else {
             if (lootsInRange.Contains(other)) // is in ranged already?
                 lootsInRange.Remove(other);
+            LootButton.SetActive(lootsInRange.Count(l => l != null) > 0);
         }
     }
 

@@ -82,7 +82,7 @@ public class InventoryBackpack : InventoryPanel
             invItem = Instantiate(itemPrefab).GetComponent<InventoryItem>();
             invItem.type = type;
             ItemStats itemStats = ItemsSetup.Instance.itemsDictionary[type];
-            invItem.count = itemStats.countOnStart;
+            invItem.count = count;
             invItem.showCount = itemStats.showCount;
             invItem.usingType = itemStats.usingType;
             invItem.name = itemStats.itemName + invItem.gameObject.name;
@@ -96,7 +96,7 @@ public class InventoryBackpack : InventoryPanel
     public void UpdateItemsCount()
     {
         int i;
-        int itemsCount = itemsDictionary.Count;
+        int itemsCount = GameController.Instance.playerData.counterGathered.Count;
         var existedItems = new List<ItemType>();
         for (i = 0; i < itemsCount; i++)
         {
