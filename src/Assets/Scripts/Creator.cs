@@ -5,66 +5,66 @@ public class Creator : MonoBehaviour {
     public GameObject obj;
     public Transform plrtr;
     public Transform target;
-    float tk;
-    float tkr;
+    float gridStep;
+    float rotationStep;
 
     void Awake () {
 
         transform.localScale = new Vector3(0f, 0f, 0f);
         GameObject.Find("BTNCREATOR").transform.localScale = new Vector3(0f, 0f, 0f);
-        tk = 0.475f;
-        tkr = 45f;
+        gridStep = 0.475f;
+        rotationStep = 45f;
     }
 
     void Update()
     {
-        transform.rotation = Quaternion.Euler(0f, Mathf.Round(plrtr.rotation.eulerAngles.y / tkr) * tkr, 0f);
-        transform.position = new Vector3(Mathf.Round(target.position.x / tk) * tk, Mathf.Round(target.position.y / tk) * tk, Mathf.Round(target.position.z / tk) * tk);
+        transform.rotation = Quaternion.Euler(0f, Mathf.Round(plrtr.rotation.eulerAngles.y / rotationStep) * rotationStep, 0f);
+        transform.position = new Vector3(Mathf.Round(target.position.x / gridStep) * gridStep, Mathf.Round(target.position.y / gridStep) * gridStep, Mathf.Round(target.position.z / gridStep) * gridStep);
 
         if (objtype == 0) {
             transform.localScale = new Vector3(2.72f, 2.72f, 2.72f);
-            tk = 0.544f;
+            gridStep = 0.544f;
         } else if (objtype == 1) {
             transform.localScale = new Vector3(2.72f, 2.72f, 0.272f);
-            tk = 0.544f;
+            gridStep = 0.544f;
         } else if (objtype == 2) {
             transform.localScale = new Vector3(2.72f, 2.72f, 0.272f);
-            tk = 0.544f;
+            gridStep = 0.544f;
         } else if (objtype == 3) {
             transform.localScale = new Vector3(2.72f, 2.72f, 0.272f);
-            tk = 0.544f;
+            gridStep = 0.544f;
         }else if (objtype == 4) {
             transform.localScale = new Vector3(0.5f, 2.6f, 2.7f);
-            tk = 0.544f;
+            gridStep = 0.544f;
         } else if (objtype == 5) {
             transform.localScale = new Vector3(0.9f, 1.1f, 1.4f);
-            tk = 0.272f;
+            gridStep = 0.272f;
 		}else if (objtype == 6) {
 			transform.localScale = new Vector3(1f, 1.2f, 1f);
-			tk = 0.272f;
+			gridStep = 0.272f;
 		}else if (objtype == 7) {
 			transform.localScale = new Vector3(0.75f, 1.2f, 0.75f);
-			tk = 0.272f;
+			gridStep = 0.272f;
 		}else if (objtype == 8) {
 			transform.localScale = new Vector3(1.5f, 0.7f, 2.2f);
-			tk = 0.272f;
+			gridStep = 0.272f;
 		} else if (objtype == 9) {
 			transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			tk = 0.272f;
+			gridStep = 0.272f;
 		}else if (objtype == 10) {
 			transform.localScale = new Vector3(2.72f, 0.272f, 2.72f);
 			transform.position += new Vector3(0f,1f,0f);
-			tk = 0.272f;
+			gridStep = 0.272f;
 		}else if (objtype == -1) {
             transform.localScale = new Vector3(0f, 0f, 0f);
-            tk = 0.272f;
+            gridStep = 0.272f;
         }
 
     }
 
     public void CreateObj() {
 
-        obj.transform.rotation = Quaternion.Euler(270f, Mathf.Round(plrtr.rotation.eulerAngles.y / tkr) * tkr+90f, 0f);
+        obj.transform.rotation = Quaternion.Euler(270f, Mathf.Round(plrtr.rotation.eulerAngles.y / rotationStep) * rotationStep+90f, 0f);
 
         obj.transform.position = transform.position;
         
@@ -81,7 +81,7 @@ public class Creator : MonoBehaviour {
             obj.transform.position += new Vector3(0f, 0.2f, 0f);
 
             GameObject.Find("GameController").GetComponent<GameController>().ConsumeItem(ItemType.BStair);
-            obj.transform.rotation = Quaternion.Euler(0f, Mathf.Round(plrtr.rotation.eulerAngles.y / tkr) * tkr + 90f, 0f);
+            obj.transform.rotation = Quaternion.Euler(0f, Mathf.Round(plrtr.rotation.eulerAngles.y / rotationStep) * rotationStep + 90f, 0f);
         } else if (objtype == 5) {
             obj.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y + 0.5f, obj.transform.position.z);
             GameObject.Find("GameController").GetComponent<GameController>().ConsumeItem(ItemType.BTable);

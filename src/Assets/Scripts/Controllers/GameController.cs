@@ -180,12 +180,12 @@ public class GameController : MonoBehaviour {
 
     public GameObject[] PMapa;
 
-    private float cccrt;
-    private bool cccrtb;
+    private float restartTimer;
+    private bool restartPending;
 
     private GameObject go;
-    private float ktk;
-    private float ktk2;
+    private float gridStep;
+    private float halfGridStep;
 
     void Start()
     {
@@ -410,8 +410,8 @@ public class GameController : MonoBehaviour {
 
     void LoadItem(ItemType it)
     {
-        int cc = (PlayerPrefs.HasKey("item" + ((int)it))) ? PlayerPrefs.GetInt("item" + ((int)it)) : 0;
-        for (int v = (it == startingWeapon) ? 1 : 0; v < cc; v++) // the starting weapon is already given
+        int savedCount = (PlayerPrefs.HasKey("item" + ((int)it))) ? PlayerPrefs.GetInt("item" + ((int)it)) : 0;
+        for (int v = (it == startingWeapon) ? 1 : 0; v < savedCount; v++) // the starting weapon is already given
         {
             LootTheItem(it);
         }
@@ -425,14 +425,14 @@ public class GameController : MonoBehaviour {
 
     void Update()
     {
-        if (cccrtb)
+        if (restartPending)
         {
-            cccrt += Time.unscaledDeltaTime;
-            if (cccrt > 0.7f)
+            restartTimer += Time.unscaledDeltaTime;
+            if (restartTimer > 0.7f)
             {
                 Application.LoadLevel("game");
                 Time.timeScale = 1;
-                cccrtb = false;
+                restartPending = false;
             }
         }
     }
@@ -452,34 +452,34 @@ public class GameController : MonoBehaviour {
 
     public void PlayPeriodicallyPhrase(HistoryState state)
     {
-        GameObject[] temp;
+        GameObject[] phrases;
         switch (state)
         {
             case HistoryState.Born:
-                temp = bornPeriodicallyTexts;
+                phrases = bornPeriodicallyTexts;
                 break;
             case HistoryState.Sign:
-                temp = townSignPeriodicallyTexts;
+                phrases = townSignPeriodicallyTexts;
                 break;
             case HistoryState.Newspaper:
-                temp = newspaperPeriodicallyTexts;
+                phrases = newspaperPeriodicallyTexts;
                 break;
             case HistoryState.Radio:
 
                 if (portalAreaUsed == false) return;
 
-                temp = radioPeriodicallyTexts;
+                phrases = radioPeriodicallyTexts;
                 break;
             default:
                 return;
         }
-        int texts = temp.Length;
+        int texts = phrases.Length;
         if (texts > 0)
         {
             int currentText = (int)(Random.value * texts);
             if (currentText == texts) currentText = texts - 1;
 
-            temp[currentText].SetActive(true);
+            phrases[currentText].SetActive(true);
         }
     }
 
@@ -502,8 +502,8 @@ public class GameController : MonoBehaviour {
 
     public void Cook()
     {
-        bool hasMeatNearby = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat);
-        if (hasMeatNearby && canCook)//cookMeatToFriedMeat
+        bool hasMeat = InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Meat);
+        if (hasMeat && canCook)//cookMeatToFriedMeat
         {
             LootTheItem(ItemType.FriedMeat);
             ConsumeItem(ItemType.Meat);
@@ -536,8 +536,8 @@ public class GameController : MonoBehaviour {
     
     public void UseItem(ItemType type)
     {
-        ktk = 2.72f;
-        ktk2 = ktk / 2f;
+        gridStep = 2.72f;
+        halfGridStep = gridStep / 2f;
 
         switch (type)
         {
@@ -598,7 +598,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bTable, hit.point + playerController.transform.forward, Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk2) * ktk2, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk2) * ktk2);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / halfGridStep) * halfGridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / halfGridStep) * halfGridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -614,7 +614,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bTableM, hit.point + playerController.transform.forward, Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk2) * ktk2, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk2) * ktk2);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / halfGridStep) * halfGridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / halfGridStep) * halfGridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -630,7 +630,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bTableS, hit.point + playerController.transform.forward, Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk2) * ktk2, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk2) * ktk2);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / halfGridStep) * halfGridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / halfGridStep) * halfGridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -647,7 +647,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bFloor, hit.point + playerController.transform.forward, Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -665,7 +665,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bWall, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.identity);
                     
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -681,7 +681,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bWallWD, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -697,7 +697,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bWallWW, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -716,7 +716,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bRoof, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.identity);
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -736,7 +736,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bStair, hit.point + playerController.transform.forward, Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -754,7 +754,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bBox, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -772,7 +772,7 @@ public class GameController : MonoBehaviour {
                     go = (GameObject)Instantiate(bBed, hit.point + playerController.transform.forward + new Vector3(0f, 1f, 0f), Quaternion.EulerAngles(-90, 0, 0));
 
                     go.transform.rotation = Quaternion.Euler(270, (int)(playerTrf.rotation.eulerAngles.y / 90) * 90, 0);
-                    go.transform.position = new Vector3((int)(go.transform.position.x / ktk) * ktk, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / ktk) * ktk);
+                    go.transform.position = new Vector3((int)(go.transform.position.x / gridStep) * gridStep, (int)(go.transform.position.y / 0.25f) * 0.25f, (int)(go.transform.position.z / gridStep) * gridStep);
                     go.transform.position = new Vector3(0, -1000f, 0);
                     GameObject.Find("Creator").GetComponent<Creator>().obj = go;
                     GameObject.Find("Creator").transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
@@ -1245,7 +1245,7 @@ public class GameController : MonoBehaviour {
         PlayerPrefs.SetString("tutor", "true");
         Debug.Log("DELETOOL");
         PlayerPrefs.SetInt("t", 1);
-        cccrtb = true;
+        restartPending = true;
     }
 
     void ClearItem(ItemType it)
