@@ -41,15 +41,15 @@ public class InventoryBackpack : InventoryPanel
     {
         if (itemsDictionary.ContainsKey(type))
         {
-            InventoryItem customInvetoryItem = itemsDictionary[type];
-            if (customInvetoryItem.count > 1)
+            InventoryItem customInventoryItem = itemsDictionary[type];
+            if (customInventoryItem.count > 1)
             {
-                customInvetoryItem.count--;
+                customInventoryItem.count--;
             }
             else
             {
                 itemsDictionary.Remove(type);
-                Destroy(customInvetoryItem.gameObject);
+                Destroy(customInventoryItem.gameObject);
             }
         }
     }
@@ -95,10 +95,9 @@ public class InventoryBackpack : InventoryPanel
 
     public void UpdateItemsCount()
     {
-        int i;
         int itemsCount = GameController.Instance.playerData.counterGathered.Count;
         var existedItems = new List<ItemType>();
-        for (i = 0; i < itemsCount; i++)
+        for (int i = 0; i < itemsCount; i++)
         {
             if (GameController.Instance.playerData.counterGathered[i] > 0)
             {
@@ -109,12 +108,12 @@ public class InventoryBackpack : InventoryPanel
         var dictItems = items.Select(ii=>ii.type).ToList();
         var notAdded = existedItems.Except(dictItems).ToList();
 
-        var fullItemsNames = items.Where(ii=>GameController.Instance.playerData.counterGathered[(int)ii.type]!=ii.count).Select(ii=>ii.type).ToList();
-        fullItemsNames.AddRange(notAdded);
-        foreach (var uin in fullItemsNames)
+        var changedItems = items.Where(ii=>GameController.Instance.playerData.counterGathered[(int)ii.type]!=ii.count).Select(ii=>ii.type).ToList();
+        changedItems.AddRange(notAdded);
+        foreach (var type in changedItems)
         {
-            int cntRes = GameController.Instance.playerData.counterGathered[(int)uin];
-            UpdateItemCount(uin, cntRes);
+            int count = GameController.Instance.playerData.counterGathered[(int)type];
+            UpdateItemCount(type, count);
         }
     }
 }

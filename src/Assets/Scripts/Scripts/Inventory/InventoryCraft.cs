@@ -24,8 +24,8 @@ public class InventoryCraft : InventoryPanel
         if (itemsDictionary.ContainsKey(incomingItem.type))
         {
             InventoryItem customItem = itemsDictionary[incomingItem.type];
-            InventoryItem itemStats = InventoryBackpack.Instance.itemsDictionary[incomingItem.type];
-            if (customItem.count < itemStats.count)
+            InventoryItem backpackItem = InventoryBackpack.Instance.itemsDictionary[incomingItem.type];
+            if (customItem.count < backpackItem.count)
             {
                 customItem.count++;
             }
@@ -52,15 +52,15 @@ public class InventoryCraft : InventoryPanel
     {
         if (itemsDictionary.ContainsKey(type))
         {
-            InventoryItem customInvetoryItem = itemsDictionary[type];
-            if (customInvetoryItem.count > 1)
+            InventoryItem customInventoryItem = itemsDictionary[type];
+            if (customInventoryItem.count > 1)
             {
-                customInvetoryItem.count--;
+                customInventoryItem.count--;
             }
             else
             {
                 itemsDictionary.Remove(type);
-                Destroy(customInvetoryItem.gameObject);
+                Destroy(customInventoryItem.gameObject);
             }
         }
     }

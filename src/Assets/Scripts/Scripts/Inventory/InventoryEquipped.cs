@@ -54,9 +54,9 @@ public class InventoryEquipped : InventoryPanel
     {
         if (itemsDictionary.ContainsKey(type))
         {
-            InventoryItem customInvetoryItem = itemsDictionary[type];
+            InventoryItem customInventoryItem = itemsDictionary[type];
             itemsDictionary.Remove(type);
-            Destroy(customInvetoryItem.gameObject);
+            Destroy(customInventoryItem.gameObject);
         }
     }
 }

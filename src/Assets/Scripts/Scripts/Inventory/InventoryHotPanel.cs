@@ -45,9 +45,9 @@ public class InventoryHotPanel : InventoryPanel
     {
         if (itemsDictionary.ContainsKey(type))
         {
-            InventoryItem customInvetoryItem = itemsDictionary[type];
+            InventoryItem customInventoryItem = itemsDictionary[type];
             itemsDictionary.Remove(type);
-            Destroy(customInvetoryItem.gameObject);
+            Destroy(customInventoryItem.gameObject);
         }
     }
 
@@ -58,14 +58,7 @@ public class InventoryHotPanel : InventoryPanel
             InventoryItem invItem = itemsDictionary[type];
             if (invItem != null)
             {
-                if (count > 0)
-                {
-                    invItem.count = count;
-                }
-                else
-                {
-                    invItem.count = count;
-                }
+                invItem.count = count;
             }
         }
     }

@@ -92,7 +92,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IEndDragHandler, 
                 Canvas canvas = FindObjectOfType<Canvas>();
                 GameObject floatParentGO = new GameObject("floatingParent");
                 floatParentGO.transform.SetParent(canvas.transform, false);
-                RectTransform rect = floatParentGO.AddComponent<RectTransform>();
+                floatParentGO.AddComponent<RectTransform>();
 
                 _floatingParent = floatParentGO.transform;
             }
