@@ -19,7 +19,7 @@ public class SpawnAnimalBot : MonoBehaviour
     public float waterLevel;
     bool isFish;
     float d;
-    float md;
+    float minDistance;
     float t;
     GameObject g;
     int rnd;
@@ -92,20 +92,18 @@ public class SpawnAnimalBot : MonoBehaviour
 
             if (d < dhi && d > dlow)
             {
-                int nm = bots.Count;
-                int nt = Bots.Count;
-                if (nt < max)
+                if (Bots.Count < max)
                 {
-                    md = 99999f;
-                    for (int i = 0; i < nm; i++)
+                    minDistance = 99999f;
+                    for (int i = 0; i < bots.Count; i++)
                     {
                         d = Vector3.Distance(bots[i].transform.position, transform.position);
-                        if (d > 0.001f && d < md)
+                        if (d > 0.001f && d < minDistance)
                         {
-                            md = d;
+                            minDistance = d;
                         }
                     }
-                    if (md > 8f)
+                    if (minDistance > 8f)
                     {
                         g = Instantiate(Resources.Load("Bots/" + fishPrefabName), transform.position + new Vector3(0f, UnityEngine.Random.Range(-1.1f, 1.1f), 0f), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0))) as GameObject;
                         g.transform.SetParent(transform);
@@ -132,20 +130,18 @@ public class SpawnAnimalBot : MonoBehaviour
 
             if (d < dhi && d > dlow)
             {
-                int nm = bots.Count;
-                int nt = Bots.Count;
-                if (nt < max)
+                if (Bots.Count < max)
                 {
-                    md = 99999f;
-                    for (int i = 0; i < nm; i++)
+                    minDistance = 99999f;
+                    for (int i = 0; i < bots.Count; i++)
                     {
                         d = Vector3.Distance(bots[i].transform.position, transform.position);
-                        if (d > 0.001f && d < md)
+                        if (d > 0.001f && d < minDistance)
                         {
-                            md = d;
+                            minDistance = d;
                         }
                     }
-                    if (md > 8f)
+                    if (minDistance > 8f)
                     {
                         g = Instantiate(Resources.Load("Bots/" + botName), transform.position + new Vector3(0f, UnityEngine.Random.Range(-1.1f, 1.1f), 0f), Quaternion.Euler(new Vector3(0, UnityEngine.Random.Range(0, 359), 0))) as GameObject;
                         g.transform.SetParent(transform);
