@@ -5,7 +5,6 @@ public class MapaPosition : MonoBehaviour
 {
     Transform tr;
     Transform pltr;
-    RectTransform rt;
     float cx;
     float cy;
     void Awake()

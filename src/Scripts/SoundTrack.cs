@@ -19,8 +19,7 @@ public class SoundTrack : MonoBehaviour {
 
     void PlayRandomClip()
     {
-        int a = Random.Range(0, soundtrackClips.Length);
-        audioSource.clip = soundtrackClips[a];
+        audioSource.clip = soundtrackClips[Random.Range(0, soundtrackClips.Length)];
         audioSource.Play();
     }
 

@@ -34,7 +34,7 @@ public class StatBar : MonoBehaviour
         {
             pcur = a;
         }
-        dx = (float)pcur / (float)pmax;
+        dx = (float)pcur / pmax;
         if (dx > 1)
         {
             dx = 1;
@@ -56,7 +56,7 @@ public class StatBar : MonoBehaviour
 
     void Update()
     {
-        dx = (float)pcur / (float)pmax;
+        dx = (float)pcur / pmax;
         if (dx > 1)
         {
             dx = 1;

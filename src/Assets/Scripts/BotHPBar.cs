@@ -26,7 +26,7 @@ public class BotHPBar : MonoBehaviour {
 	void Update () {
 
         if (rend.isVisible) {
-            percentage = (float)bot.healthCurrent / (float)bot.healthMax;
+            percentage = (float)bot.healthCurrent / bot.healthMax;
             redBar.localScale = new Vector3(percentage, redBar.localScale.y, redBar.localScale.z);
             whiteBar.localScale = new Vector3(1-percentage, redBar.localScale.y, redBar.localScale.z);
             transform.rotation = camTrf.rotation;

@@ -5,18 +5,18 @@ public class ShowHideUrls : MonoBehaviour
     public GameObject[] menu;
     public GameObject btn1;
     public GameObject btn2;
-    bool b;
+    bool anyMenuShown;
     void Update()
     {
-        b = false;
+        anyMenuShown = false;
         foreach(var go in menu)
         {
             if(go.activeSelf)
             {
-                b = true;
+                anyMenuShown = true;
             }
         }
-        if(b)
+        if(anyMenuShown)
         {
             if(!btn1.activeSelf)
             {

@@ -24,7 +24,7 @@ public class FireLightScript : MonoBehaviour
         random = Random.Range(0.0f, 150.0f);
 
         float noise = Mathf.PerlinNoise(random, Time.time);
-        fireLight.GetComponent<Light>().intensity = Mathf.Lerp(minIntensity, maxIntensity, noise);
+        fireLight.intensity = Mathf.Lerp(minIntensity, maxIntensity, noise);
     }
 
     void OnTriggerEnter(Collider coll)

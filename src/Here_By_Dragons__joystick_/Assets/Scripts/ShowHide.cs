@@ -4,16 +4,15 @@ public class ShowHide : MonoBehaviour {
 	public GameObject[] menu;
 	public GameObject btn1;
 	public GameObject btn2;
-	private bool b;
-	int i;
+	private bool anyMenuShown;
 
 	void Update () {
-		b = false;
+		anyMenuShown = false;
 		foreach (GameObject go in menu) {
 			if (go.activeSelf)
-				b = true;
+				anyMenuShown = true;
 		}
-		if (b) {
+		if (anyMenuShown) {
 			if (!btn1.activeSelf)
 				btn1.SetActive (true);
 			if (!btn2.activeSelf)
