@@ -20,19 +20,19 @@ public class StatBar : MonoBehaviour
         indicatorImage.color = barColor;
     }
 
-    public void SetCurrent(int a)
+    public void SetCurrent(int value)
     {
-        if (a < 0)
+        if (value < 0)
         {
             pcur = 0;
         }
-        else if (a > pmax)
+        else if (value > pmax)
         {
             pcur = pmax;
         }
         else
         {
-            pcur = a;
+            pcur = value;
         }
         dx = (float)pcur / pmax;
         if (dx > 1)
@@ -46,11 +46,11 @@ public class StatBar : MonoBehaviour
 
         indicatorImage.fillAmount = dx;
     }
-    public void SetMax(int a)
+    public void SetMax(int value)
     {
-        if (a > 0)
+        if (value > 0)
         {
-            pmax = a;
+            pmax = value;
         }
     }
 

@@ -103,8 +103,8 @@ public class AnimalBotController : MonoBehaviour {
 
     // Change state and set animation
     //
-    private void ChangeState(BotState a) {
-        state = a;
+    private void ChangeState(BotState newState) {
+        state = newState;
         switch (state) {
             case BotState.Idle:
                 _animator.SetInteger("State", (int)state);
